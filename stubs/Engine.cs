@@ -34,6 +34,7 @@ namespace UnityEngine.SceneManagement
 				Frame ();
 		}
 
+		/// <summary>Start of new behaviours (before their first FixedUpdate, as in Unity), one fixed step unless paused, Update, coroutines, then a pending scene load.</summary>
 		static void Frame ()
 		{
 			frame++;
@@ -50,7 +51,7 @@ namespace UnityEngine.SceneManagement
 			Send ("Update");
 			foreach (var r in routines.ToArray ()) {
 				if (!routines.Contains (r) || r.frame == frame)
-					continue;
+					continue; // stopped meanwhile, or started this frame
 				if (!r.owner || !r.owner.gameObject.activeInHierarchy)
 					routines.Remove (r);
 				else if ((r.wait -= Time.deltaTime) <= 1e-4f)
@@ -63,7 +64,8 @@ namespace UnityEngine.SceneManagement
 		static void Load (int index)
 		{
 			pending = -1;
-			objects.ToArray ().ToList ().ForEach (Object.Destroy);
+			foreach (var g in objects.ToArray ())
+				Object.Destroy (g);
 			routines.Clear ();
 			Application.loadedLevel = index;
 			Print ("scene " + scenes[index].name);
@@ -72,10 +74,10 @@ namespace UnityEngine.SceneManagement
 
 		static IEnumerable<MonoBehaviour> Behaviours () => objects.ToArray ().SelectMany (g => g.components.OfType<MonoBehaviour> ()).ToArray ();
 
-		static void Send (string method, object value = null)
+		static void Send (string method)
 		{
 			foreach (var b in Behaviours ().Where (b => b.started))
-				Call (b, method, value);
+				Call (b, method, null);
 		}
 
 		static bool Live (MonoBehaviour b) => b && b.enabled && b.gameObject.activeInHierarchy;

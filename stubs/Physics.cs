@@ -78,13 +78,12 @@ namespace UnityEngine
 				bool inside = true;
 				for (int k = 0; k < 3; k++) {
 					inside &= Math.Abs (o[k]) <= h[k];
-					float t1 = (-h[k] - o[k]) / dir[k], t2 = (h[k] - o[k]) / dir[k];
-					if (dir[k] == 0 && Math.Abs (o[k]) > h[k])
-						far = -1;
-					else if (dir[k] != 0) {
+					if (dir[k] != 0) {
+						float t1 = (-h[k] - o[k]) / dir[k], t2 = (h[k] - o[k]) / dir[k];
 						near = Math.Max (near, Math.Min (t1, t2));
 						far = Math.Min (far, Math.Max (t1, t2));
-					}
+					} else if (Math.Abs (o[k]) > h[k])
+						far = -1;
 				}
 				if (!inside && near <= far && near <= best) {
 					best = near;
