@@ -101,7 +101,12 @@ namespace UnityEngine
 	public class MonoBehaviour : Behaviour
 	{
 		/// <summary>Runs the routine to its first yield at once; Engine resumes it on later frames.</summary>
-		public void StartCoroutine (IEnumerator routine) => Engine.Resume (new Engine.Routine { owner = this, body = routine, frame = Engine.frame });
+		public void StartCoroutine (IEnumerator routine)
+		{
+			var r = new Engine.Routine { owner = this, body = routine, frame = Engine.frame };
+			Engine.routines.Add (r);
+			Engine.Resume (r);
+		}
 
 		public void StopAllCoroutines () => Engine.routines.RemoveAll (r => r.owner == this);
 	}

@@ -72,7 +72,7 @@ namespace UnityEngine.SceneManagement
 			scenes[index].build ();
 		}
 
-		static IEnumerable<MonoBehaviour> Behaviours () => objects.ToArray ().SelectMany (g => g.components.OfType<MonoBehaviour> ()).ToArray ();
+		static IEnumerable<MonoBehaviour> Behaviours () => objects.SelectMany (g => g.components.OfType<MonoBehaviour> ()).ToArray ();
 
 		static void Send (string method)
 		{
@@ -95,8 +95,6 @@ namespace UnityEngine.SceneManagement
 
 		internal static void Resume (Routine r)
 		{
-			if (!routines.Contains (r))
-				routines.Add (r);
 			if (!r.body.MoveNext ())
 				routines.Remove (r);
 			else

@@ -56,8 +56,9 @@ namespace UnityEngine
 				for (int j = i + 1; j < boxes.Length; j++) {
 					Collider a = boxes[i], b = boxes[j];
 					Vector3 d = a.transform.position - b.transform.position, s = (a.size + b.size) * 0.5f;
-					if (Math.Abs (d.x) >= s.x || Math.Abs (d.y) >= s.y || Math.Abs (d.z) >= s.z || !now.Add ((a, b)))
+					if (Math.Abs (d.x) >= s.x || Math.Abs (d.y) >= s.y || Math.Abs (d.z) >= s.z)
 						continue;
+					now.Add ((a, b));
 					if (!touching.Contains ((a, b)) && (a.isTrigger || b.isTrigger)) {
 						a.gameObject.SendMessage ("OnTriggerEnter", b, SendMessageOptions.DontRequireReceiver);
 						b.gameObject.SendMessage ("OnTriggerEnter", a, SendMessageOptions.DontRequireReceiver);
