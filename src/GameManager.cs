@@ -226,7 +226,10 @@ public class GameManager : MonoBehaviour {
 
 		GameObject.Find ("AudioSourcebtn").GetComponent<AudioSource>().Play();
 		playAnimation.Play ("PauseOut");
+		// Cancels the pending LateGamePause of OnPaused, which would freeze the resumed game.
+		StopAllCoroutines ();
 		dashBoard.SetActive (true);
+		hudsystem.SetActive (true);
 		Time.timeScale = 1;
 		AudioListener.pause = false;
 		
@@ -338,7 +341,7 @@ public class GameManager : MonoBehaviour {
 
 		if (Preferences.Instance.Level == 2) {
 
-			time = 150;
+			time = 170;
 			timerSlider.maxValue = time;
 		}
 

@@ -53,7 +53,8 @@ public class PlayerController : MonoBehaviour
 
 	void FixedUpdate ()
 	{
-		// Gravity runs every step while airborne, even with no joystick input or after death.
+		// Gravity runs every step while airborne, even with no joystick input or after death; the
+		// direction handlers below move only on the ground.
 		if (!controller.isGrounded) 
 		{
 			moveDirection.y -= gravity * Time.deltaTime;
@@ -107,9 +108,9 @@ public class PlayerController : MonoBehaviour
 				moveDirection = new Vector3(0.0f, 0.0f, 0.5f);
 				moveDirection = transform.TransformDirection(moveDirection);
 				moveDirection *= maxForwardSpeed;
+				moveDirection.y -= gravity * Time.deltaTime;
+				controller.Move(moveDirection * Time.deltaTime);
 			}
-			moveDirection.y -= gravity * Time.deltaTime;
-			controller.Move(moveDirection * Time.deltaTime);
 		}
 	} 
 	void RightOperation()
@@ -124,10 +125,9 @@ public class PlayerController : MonoBehaviour
 			moveDirection = new Vector3(0.5f, 0.0f, 0.5f);
 			moveDirection = transform.TransformDirection(moveDirection);
 			moveDirection *= maxSidestepSpeed;
+			moveDirection.y -= gravity * Time.deltaTime;
+			controller.Move(moveDirection * Time.deltaTime);
 		}
-		
-		moveDirection.y -= gravity * Time.deltaTime;
-		controller.Move(moveDirection * Time.deltaTime);
 		RotateCharacter (0.0f, 5.0f, 0.0f);
 	}
 	
@@ -142,9 +142,9 @@ public class PlayerController : MonoBehaviour
 			moveDirection = new Vector3(-0.5f, 0.0f, 0.5f);
 			moveDirection = transform.TransformDirection(moveDirection);
 			moveDirection *= maxSidestepSpeed;
+			moveDirection.y -= gravity * Time.deltaTime;
+			controller.Move(moveDirection * Time.deltaTime);
 		}
-		moveDirection.y -= gravity * Time.deltaTime;
-		controller.Move(moveDirection * Time.deltaTime);
 		RotateCharacter (0.0f, -5.0f, 0.0f);
 	}
 
@@ -159,10 +159,9 @@ public class PlayerController : MonoBehaviour
 				moveDirection = new Vector3(0.0f, 0.0f, -0.5f);
 				moveDirection = transform.TransformDirection(moveDirection);
 				moveDirection *= maxBackwardSpeed;
+				moveDirection.y -= gravity * Time.deltaTime;
+				controller.Move(moveDirection * Time.deltaTime);
 			}
-
-			moveDirection.y -= gravity * Time.deltaTime;
-			controller.Move(moveDirection * Time.deltaTime);
 		}
 	} 
 
@@ -189,9 +188,8 @@ public class PlayerController : MonoBehaviour
 			moveDirection = new Vector3(0.0f, 0.0f, 0.5f);
 			moveDirection = transform.TransformDirection(moveDirection);
 			moveDirection *= maxRunSpeed;
+			moveDirection.y -= gravity * Time.deltaTime;
+			controller.Move(moveDirection * Time.deltaTime);
 		}
-
-		moveDirection.y -= gravity * Time.deltaTime;
-		controller.Move(moveDirection * Time.deltaTime);
 	}
 }

@@ -255,7 +255,11 @@ public class GameTests
 		Assert.Equal ("PauseOut", State ("GameManager"));
 		Assert.False (AudioListener.pause);
 		Assert.True (Active ("dashBoard"));
+		Assert.True (Active ("HUD"));
 		Assert.True (GameManager.time < frozen);
+		Do ("call GameManager OnPaused", "wait 0.5", "call GameManager Resume", "wait 1");
+		Assert.Equal (1, Time.timeScale);
+		Assert.False (AudioListener.pause);
 	}
 
 	[Fact]
@@ -301,7 +305,7 @@ public class GameTests
 	[Fact]
 	public void SecondChanceRefillsTheTimePerLevel ()
 	{
-		int[] seconds = { 120, 150, 170, 200, 250, 400 };
+		int[] seconds = { 120, 170, 170, 200, 250, 400 };
 		for (int i = 0; i < 6; i++) {
 			Play (i + 1);
 			Do ("reward", "wait 0.5");
@@ -405,6 +409,11 @@ public class GameTests
 		before = Position ("Player");
 		Do ("drag Joystick 100 179", "wait 1");
 		Assert.Equal (before, Position ("Player"));
+		Find ("Player").transform.position = new Vector3 (before.x, 5, before.z);
+		Do ("drag Joystick 100 200", "wait 0.2");
+		Assert.Equal (5 - 0.008f * 78, Position ("Player").y, 3);
+		Do ("drag Joystick 100 179", "wait 1");
+		before = Position ("Player");
 		Do ("call Player AnimalDied true", "drag Joystick 100 200", "wait 1");
 		Assert.Equal (before, Position ("Player"));
 	}
