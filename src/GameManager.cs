@@ -237,10 +237,8 @@ public class GameManager : MonoBehaviour {
 	
 	public void OnLevelComplete(){
 
-		int temp = Preferences.Instance.LevelUnlock;
-
         // Unlocks a level only when the highest unlocked level is beaten, and never past 6.
-        if ((Preferences.Instance.Level == temp))
+        if (Preferences.Instance.Level == Preferences.Instance.LevelUnlock)
         {
             if (Preferences.Instance.Level < 6)
             {

@@ -34,7 +34,7 @@ public class GunControl : MonoBehaviour
 
 	void Start() {
 		audioMove = gameObject.AddComponent<AudioSource>();
-		audioMove.GetComponent<AudioSource>().clip = moveClip;
+		audioMove.clip = moveClip;
 		audioMove.loop = false;
 		audioMove.Stop();
 
@@ -69,7 +69,7 @@ public class GunControl : MonoBehaviour
 
 		switch (stateLeftRight){
 		case 1 :
-			angle = leftRightMachine.transform.localEulerAngles.y;
+			angle = leftRightMachine.localEulerAngles.y;
 			// Euler angles come back as 0 to 360. Values above 180 become negative so the limits
 			// can be signed, for example 350 becomes -10.
 			angle = (angle > 180) ? angle - 360 : angle;
@@ -86,7 +86,7 @@ public class GunControl : MonoBehaviour
 			}
 			break;
 		case -1 :
-			angle = leftRightMachine.transform.localEulerAngles.y;
+			angle = leftRightMachine.localEulerAngles.y;
 			angle = (angle > 180) ? angle - 360 : angle;
 			if(angle>minLeftRight )
 			{
@@ -100,7 +100,7 @@ public class GunControl : MonoBehaviour
 
 		switch (stateUpDown){
 		case 1 :
-			angle = upDownMachine.transform.localEulerAngles.x;
+			angle = upDownMachine.localEulerAngles.x;
 			angle = (angle > 180) ? angle - 360 : angle;
 			if(angle<maxUpDown )
 			{
@@ -112,7 +112,7 @@ public class GunControl : MonoBehaviour
 			break;
 		case -1 :
 			Debug.Log ("down in fixupodate more deep");
-			angle = upDownMachine.transform.localEulerAngles.x;
+			angle = upDownMachine.localEulerAngles.x;
 			angle = (angle > 180) ? angle - 360 : angle;
 			if(angle>minUpDown ) {
 				upDownMachine.localEulerAngles -= new Vector3 (0.3f, 0, 0);
